@@ -128,6 +128,7 @@ public class principal : MonoBehaviour {
 		sonido=PlayerPrefs.GetInt("sonido");
 		if(sonido==1) tsonido.text="Sound FX Off";
 		else tsonido.text="Sound FX On";
+		AudioListener.volume = sonido;
 		
 		ibmax=PlayerPrefs.GetInt("ibmax");
 		tmaxbet.text="<color=#c5dfc7>Max Bet:</color><b>"+valoresmax[ibmax]+"</b>";
