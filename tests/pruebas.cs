@@ -251,6 +251,17 @@ public class pruebas {
 	}
 
 	[Fact]
+	public void botones_mandan_solo_si_se_puede_y_opciones_siempre() {
+		Assert.Equal(6.27f,p.cartas[2].transform.position.x,2);
+		principal.puedo_darle=false;
+		Assert.Contains("Bet:5",lineas(clic("betone")));
+		principal.puedo_darle=true;
+		clic("options");
+		principal.puedo_darle=false;
+		Assert.Contains("Max Bet:10",lineas(clic("tier2")));
+	}
+
+	[Fact]
 	public void escape_sale() {
 		juego.escribe("escape");
 		Assert.True(Application.salir);

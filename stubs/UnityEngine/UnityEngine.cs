@@ -56,7 +56,7 @@ public class GameObject : Object {
 
 	// Calls the method on every script of the object, with the value where it takes one.
 	public void SendMessage(string funcion,object valor,SendMessageOptions opciones) {
-		foreach (MonoBehaviour m in componentes.OfType<MonoBehaviour>().ToArray()) motor.llama(m,funcion,valor);
+		foreach (MonoBehaviour m in motor.scripts(this)) motor.llama(m,funcion,valor);
 	}
 }
 

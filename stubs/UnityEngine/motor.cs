@@ -22,7 +22,7 @@ public static class motor {
 		if (r is IEnumerator) m.StartCoroutine((IEnumerator)r);
 	}
 
-	static IEnumerable<MonoBehaviour> scripts(GameObject o) { return o.componentes.OfType<MonoBehaviour>().ToArray(); }
+	public static IEnumerable<MonoBehaviour> scripts(GameObject o) { return o.componentes.OfType<MonoBehaviour>().ToArray(); }
 
 	public static void carga(string nombre) {
 		objetos.Clear();
