@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine {
 
-public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+public enum SendMessageOptions { DontRequireReceiver }
 
 public class Object {
 	public string name;
