@@ -43,8 +43,8 @@ public static class juego {
 
 	public static string pantalla() {
 		StringBuilder s=new StringBuilder("----\n");
-		foreach (GameObject o in motor.objetos) if (o.activeInHierarchy && !string.IsNullOrEmpty(o.GetComponent<TextMesh>()?.text))
-			s.AppendLine(Regex.Replace(o.GetComponent<TextMesh>().text,"<[^>]*>",string.Empty).Trim().Replace("\n"," "));
+		foreach (TextMesh t in motor.objetos.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<TextMesh>()))
+			if (!string.IsNullOrEmpty(t?.text)) s.AppendLine(Regex.Replace(t.text,"<[^>]*>",string.Empty).Trim().Replace("\n"," "));
 		if (mesa!=null) {
 			s.Append("cards:");
 			foreach (GameObject slot in mesa.cartas) if (slot.activeInHierarchy) {
