@@ -111,13 +111,13 @@ public class principal : MonoBehaviour {
 			PlayerPrefs.SetInt("points",0);
 			PlayerPrefs.SetInt("ibmax",0);
 			PlayerPrefs.SetInt("sonido",1);
-			// The time is stored as a culture-formatted string and read back with DateTime.Parse.
-			// Both steps use the current culture.
-			PlayerPrefs.SetString("tiempo", string.Empty+System.DateTime.Now);
+			// The time is stored and read back in the invariant culture, so a change of the device's
+			// language or region does not change how it reads.
+			PlayerPrefs.SetString("tiempo", System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			PlayerPrefs.SetInt("rate",0);
 		}
 		
-		tiempo=System.DateTime.Parse(PlayerPrefs.GetString("tiempo"));
+		tiempo=System.DateTime.Parse(PlayerPrefs.GetString("tiempo"),System.Globalization.CultureInfo.InvariantCulture);
 		// The free bonus becomes available 4 hours after the last collection.
 		tiempo=tiempo.AddHours(4);
 		
@@ -481,7 +481,7 @@ public class principal : MonoBehaviour {
 		}
 		
 		if(estado==-1 && credits>=bet) {
-			
+			estado=-2;
 			AudioSource.PlayClipAtPoint(sonidos[10],transform.position);
 			puedo_darle=false;
 			canbet=false;
@@ -625,7 +625,7 @@ public class principal : MonoBehaviour {
 			// The next bonus is timed from the moment of collection. Time left over from before is
 			// not carried forward.
 			tiempo=System.DateTime.Now;
-			PlayerPrefs.SetString("tiempo", string.Empty+tiempo);
+			PlayerPrefs.SetString("tiempo", tiempo.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			tiempo=tiempo.AddHours(4);
 			bonuslisto=false;
 			nomoney=false;
@@ -635,8 +635,11 @@ public class principal : MonoBehaviour {
 		}
 	}
 
-    public void FixedUpdate(){
+    public void Update(){
 		if (Input.GetKeyDown("escape")) Application.Quit();
+    }
+
+    public void FixedUpdate(){
 		if(!bonuslisto){
 			if(  Time.time > nextActionTime ) {
 				// Checks at most once per second of game time. If it falls behind, it catches up

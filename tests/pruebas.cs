@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -38,7 +39,7 @@ public class pruebas {
 	}
 
 	void bono_vencido() {
-		PlayerPrefs.SetString("tiempo",string.Empty+DateTime.Now.AddHours(-5));
+		PlayerPrefs.SetString("tiempo",DateTime.Now.AddHours(-5).ToString(CultureInfo.InvariantCulture));
 		relanza();
 	}
 
@@ -98,6 +99,14 @@ public class pruebas {
 		Assert.Contains("Credits:3",s);
 		Assert.Contains("cards: [##] [##] [##] [##] [##]",s);
 		Assert.DoesNotContain("Tap to Hold",s);
+
+		PlayerPrefs.SetInt("credits",100);
+		relanza();
+		motor.clic(motor.objetos.Find(o => o.name=="deal"));
+		do motor.cuadro(); while (!principal.puedo_darle);
+		s=lineas(clic("deal"));
+		Assert.Contains("Credits:95",s);
+		Assert.Contains("Tap to Hold",s);
 	}
 
 	[Fact]
@@ -234,6 +243,16 @@ public class pruebas {
 		s=clic("back");
 		Assert.Contains("view: x=0 y=23",lineas(s));
 		Assert.False(puede(s,"ratenow"));
+
+		// Collected under one date order, read back under another.
+		CultureInfo cultura=CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture=(CultureInfo)cultura.Clone();
+		CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern="dd.MM.yyyy";
+		bono_vencido();
+		clic("bonus");
+		CultureInfo.CurrentCulture=cultura;
+		relanza();
+		Assert.Contains("Bonus:03:59:5",juego.pantalla());
 	}
 
 	[Fact]

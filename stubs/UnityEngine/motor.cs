@@ -37,6 +37,7 @@ public static class motor {
 				llama(m,"Start",null);
 			}
 			llama(m,"FixedUpdate",null);
+			llama(m,"Update",null);
 		}
 		foreach (IEnumerator e in corrutinas.ToArray()) {
 			WaitForSeconds w=e.Current as WaitForSeconds;
