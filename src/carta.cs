@@ -33,18 +33,18 @@ public virtual void  calculacarta ()
 	mano=(num-1)%13+1;
 	pinta=((num-1)/13)%4+1;
 
-	int  yy;
+	int  columna;
 	// Each sheet holds seven ranks, so ranks 1 to 7 use text1 and ranks 8 to 13 use text2 starting
 	// at column 1.
 	if (mano<=7) {
 		renderer.material.SetTexture("_MainTex",text1);
-		yy=mano;
+		columna=mano;
 	} else {
 		renderer.material.SetTexture("_MainTex",text2);
-		yy=mano-7;
+		columna=mano-7;
 	}
-	// Columns are 0.142 wide, so yy 1 maps to offset 0; rows step 0.1988 per suit.
-	renderer.material.mainTextureOffset=new Vector2(yy*0.142f-0.142f,0.005f+pinta*0.1988f);
+	// Columns are 0.142 wide, so column 1 maps to offset 0; rows step 0.1988 per suit.
+	renderer.material.mainTextureOffset=new Vector2(columna*0.142f-0.142f,0.005f+pinta*0.1988f);
 }
 
 public virtual void OnMouseUp ()  {
@@ -70,7 +70,7 @@ public virtual void OnMouseDown ()  {
 	if (principal.estado==2 && !cogido) {
 		principal.estado=3;
 		animation.Play("destapa");
-		StartCoroutine(((pos_carta) ((Component) transform.parent).GetComponent(typeof(pos_carta))).fx());
+		StartCoroutine(transform.parent.GetComponent<pos_carta>().fx());
 		cogido=true;
 		camara.SendMessage("doblefin",mano,SendMessageOptions.DontRequireReceiver);
 	}

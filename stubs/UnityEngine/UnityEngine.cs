@@ -67,7 +67,6 @@ public class Component {
 	public Renderer renderer { get { return GetComponent<Renderer>(); } }
 	public bool active { get { return gameObject.active; } set { gameObject.active=value; } }
 	public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-	public Component GetComponent(System.Type tipo) { return gameObject.componentes.Find(c => tipo.IsInstanceOfType(c)); }
 }
 
 public class Transform : Component {
