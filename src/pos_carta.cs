@@ -9,10 +9,8 @@ public ParticleEmitter fx_voltea ;
 
 public virtual void Start ()  {
 	// Slots sit at x = pos times 3.1333256, for example pos 2 gives about 6.27.
-	float ino=3.1333256f;
-	float yo=pos*ino;
 	Vector3 posicion=transform.position;
-	posicion.x=yo;
+	posicion.x=pos*3.1333256f;
 	transform.position=posicion;
 }
 

@@ -61,7 +61,7 @@ public class principal : MonoBehaviour {
 	
 	bool bdoble;
 	
-	int r;
+	int banca;
 	
 	public TextMesh textoerror;
 	public string[] latienda;
@@ -352,11 +352,11 @@ public class principal : MonoBehaviour {
 		revuelve();
 		
 		
-		// Only the dealer card at index r is turned up. The player picks one of the others.
-		r=Random.Range(0,5);
-		cartas[r].transform.GetChild(0).animation.Play("destapa");
-		StartCoroutine(cartas[r].GetComponent<pos_carta>().fx());
-		cartas[r].transform.GetChild(0).GetComponent<carta>().cogido=true;
+		// Only the dealer card at index banca is turned up. The player picks one of the others.
+		banca=Random.Range(0,5);
+		cartas[banca].transform.GetChild(0).animation.Play("destapa");
+		StartCoroutine(cartas[banca].GetComponent<pos_carta>().fx());
+		cartas[banca].transform.GetChild(0).GetComponent<carta>().cogido=true;
 		
 		yield return new WaitForSeconds(0.1f);
 		AudioSource.PlayClipAtPoint(sonidos[15],transform.position);
@@ -373,7 +373,7 @@ public class principal : MonoBehaviour {
 	public IEnumerator doblefin(int b){
 		bdoble=false;
 		botton.active=true;
-		int a=cartas[r].transform.GetChild(0).GetComponent<carta>().mano;
+		int a=cartas[banca].transform.GetChild(0).GetComponent<carta>().mano;
 		
 		if(a==1) a=14;
 		if(b==1) b=14;
@@ -653,9 +653,8 @@ public class principal : MonoBehaviour {
 				}
 				else{
 					System.TimeSpan t=tiempo-now;
-					// {00:00} reads as argument 0. The hours never show more than 23, since the
-					// gap is at most 4 hours.
-					ttime.text="<color=#c5dfc7>Bonus:</color><b>"+string.Format("{00:00}:{1:00}:{2:00}",t.Hours,t.Minutes,t.Seconds)+"</b>";
+					// The hours never show more than 23, since the gap is at most 4 hours.
+					ttime.text="<color=#c5dfc7>Bonus:</color><b>"+string.Format("{0:00}:{1:00}:{2:00}",t.Hours,t.Minutes,t.Seconds)+"</b>";
 						
 				}
 			}
